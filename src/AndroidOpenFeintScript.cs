@@ -1,0 +1,9 @@
+public class AndroidOpenFeintScript : UnityEngine.MonoBehaviour
+{
+    private void Start()
+    {
+    }
+    private void Update()
+    {
+    }
+}
