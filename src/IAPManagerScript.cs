@@ -79,6 +79,7 @@ public class IAPManagerScript : UnityEngine.MonoBehaviour
             }
             count++;
         }
+        AppStoreBilling.RequestProductData(productIds, this.OnProductListReceived, this.OnProductListRequestFailed);
     }
     private void OnLevelWasLoaded(int levelIndex)
     {
@@ -94,6 +95,10 @@ public class IAPManagerScript : UnityEngine.MonoBehaviour
         if (UnityEngine.Application.loadedLevelName == "DogPile_Menu_StoreIAPConfirm")
         {
             this.m_SpawnBackToStore = 10f;
+            if (this.m_ClickedProductID != string.Empty)
+            {
+                AppStoreBilling.PurchaseProduct(this.m_ClickedProductID, this.OnPurchaseSuccessful, this.OnPurchaseCancelled);
+            }
         }
     }
     private void OnApplicationPause(bool pause)
