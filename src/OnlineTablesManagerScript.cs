@@ -17,6 +17,7 @@ public class OnlineTablesManagerScript : UnityEngine.MonoBehaviour
             this.m_LoadManager = loadManagerObject.GetComponent<LoadManagerScript>();
         }
         base.guiTexture.texture = this.m_LoggedOutTexture;
+        GameServices.SignIn(this.OnLoggedIn);
         this.UpdateTextureState();
     }
     private void OnDisable()
@@ -59,6 +60,7 @@ public class OnlineTablesManagerScript : UnityEngine.MonoBehaviour
         {
             string stageName = string.Empty;
             int combinedStageScore = this.m_LoadManager.GetCombinedStageScore(UnityEngine.Application.loadedLevelName, out stageName);
+            GameServices.PostScore(this.PrefixTable() + stageName, combinedStageScore);
         }
     }
     private void OnLevelWasLoaded(int levelIndex)
@@ -76,6 +78,7 @@ public class OnlineTablesManagerScript : UnityEngine.MonoBehaviour
     private void OnButtonClick()
     {
         Messenger.Broadcast("buttonclicksound");
+        GameServices.ShowTables();
     }
     private void Update()
     {
