@@ -457,11 +457,15 @@ namespace UnityEngine
             component.m_GameObject = this;
             foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public))
             {
-                if (field.GetValue(component) == null && field.FieldType == typeof(string))
+                if (field.GetValue(component) != null)
+                {
+                    continue;
+                }
+                if (field.FieldType == typeof(string))
                 {
                     field.SetValue(component, string.Empty);
                 }
-                else if (field.GetValue(component) == null && field.FieldType.IsArray)
+                else if (field.FieldType.IsArray)
                 {
                     field.SetValue(component, Array.CreateInstance(field.FieldType.GetElementType(), 0));
                 }
