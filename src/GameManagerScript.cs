@@ -149,7 +149,7 @@ public class GameManagerScript : UnityEngine.MonoBehaviour
     private void OnLevelWasLoaded(int levelIndex)
     {
         this.m_IsPaused = false;
-        UnityEngine.Time.timeScale = 1f;
+        UnityEngine.Time.timeScale = this.m_CurrentTimeScale;
     }
     private void OnApplicationPause(bool pause)
     {

@@ -94,6 +94,8 @@ public class RoundTests : SceneTest
         GameObject pause = Button("Pause");
         pause.AddComponent<PauseButtonScript>();
         Run(2 * Frame);
+        // The engine sends this after the HUD's additive load; the stand-in sends it to survivors only.
+        GameObject.FindWithTag("GameManager").SendMessage("OnLevelWasLoaded", 0);
         Click(pause);
         Assert.Equal(0.0f, Time.timeScale);
         Click(pause);
