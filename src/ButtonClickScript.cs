@@ -47,11 +47,18 @@ public class ButtonClickScript : MonoBehaviour {
         m_DesiredScale = m_DefaultScale = transform.localScale;
         // Pressed scale is absolute, not a fraction of the default scale.
         m_PressedScale = new Vector3( 0.05f, 0.05f, 1.0f );
+	}
 
-        // Added in Start and removed in OnDisable; any "loadlevel" blocks every click until the
+
+    /// <summary>
+    /// On enable hook function.
+    /// </summary>
+    void OnEnable ()
+    {
+        // Added in OnEnable and removed in OnDisable; any "loadlevel" blocks every click until the
         // next level has loaded.
         Messenger<string>.AddListener( "loadlevel", new Callback<string>( OnLoadLevel ) );
-	}
+    }
 
 
     /// <summary>

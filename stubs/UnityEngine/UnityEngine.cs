@@ -174,7 +174,7 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Awakes a new behaviour now, or once the scene being built is complete.
+        /// Awakes and enables a new behaviour now, or once the scene being built is complete.
         /// </summary>
         internal static void Awake(MonoBehaviour behaviour)
         {
@@ -185,6 +185,10 @@ namespace UnityEngine
             else if (behaviour.gameObject.IsLive)
             {
                 Call(behaviour, "Awake");
+                if (behaviour.enabled)
+                {
+                    Call(behaviour, "OnEnable");
+                }
             }
         }
 
@@ -512,11 +516,11 @@ namespace UnityEngine
             get { return m_Enabled; }
             set
             {
-                bool disabling = m_Enabled && !value;
+                bool changed = m_Enabled != value;
                 m_Enabled = value;
-                if (disabling && this is MonoBehaviour behaviour && gameObject.IsLive)
+                if (changed && this is MonoBehaviour behaviour && gameObject.IsLive)
                 {
-                    Host.Call(behaviour, "OnDisable");
+                    Host.Call(behaviour, value ? "OnEnable" : "OnDisable");
                 }
             }
         }
