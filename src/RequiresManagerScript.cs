@@ -19,7 +19,7 @@ public class RequiresManagerScript : MonoBehaviour {
     /// </summary>
     void RefreshManagerCheck ()
     {
-        GameObject managerObj = GameObject.FindWithTag( m_ManagerTag );
+        GameObject managerObj = m_ManagerTag != string.Empty ? GameObject.FindWithTag( m_ManagerTag ) : null;
         // Hides the button when no manager has this tag; only the IAP branch below can show it
         // again.
         if (m_ManagerTag != string.Empty && managerObj == null)
