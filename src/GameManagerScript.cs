@@ -48,10 +48,8 @@ public class GameManagerScript : UnityEngine.MonoBehaviour
         Messenger.AddListener("togglepause", new Callback(this.OnTogglePause));
         Messenger.AddListener("roundstart", new Callback(this.OnRoundStart));
         Messenger<bool>.AddListener("roundend", new Callback<bool>(this.OnRoundEnd));
-        UnityEngine.Transform[] globalObjects = this.m_GlobalObjectList;
-        for (int i = 0; i < globalObjects.Length; i++)
+        foreach (UnityEngine.Transform globalObject in this.m_GlobalObjectList)
         {
-            UnityEngine.Transform globalObject = globalObjects[i];
             UnityEngine.GameObject existing = UnityEngine.GameObject.FindWithTag(globalObject.tag);
             if (existing == null)
             {
@@ -63,10 +61,8 @@ public class GameManagerScript : UnityEngine.MonoBehaviour
             this.m_CurrentTimeScale = this.m_GameTimeScale;
             UnityEngine.Time.timeScale = this.m_GameTimeScale;
             UnityEngine.Application.LoadLevelAdditive("DogPile_AddMenu_Hud");
-            UnityEngine.Transform[] levelObjects = this.m_LevelObjectList;
-            for (int j = 0; j < levelObjects.Length; j++)
+            foreach (UnityEngine.Transform levelObject in this.m_LevelObjectList)
             {
-                UnityEngine.Transform levelObject = levelObjects[j];
                 UnityEngine.Object.Instantiate(levelObject);
             }
         }

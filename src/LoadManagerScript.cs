@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 public class LoadManagerScript : UnityEngine.MonoBehaviour
 {
     [Serializable]
@@ -62,20 +61,16 @@ public class LoadManagerScript : UnityEngine.MonoBehaviour
             this.m_LoadLevelName = this.m_LeaveStoreMenuLevel;
         }
         UnityEngine.Texture texture = null;
-        LoadManagerScript.LoadTextureInfo[] loadTextures = this.m_LoadTextureList;
-        for (int i = 0; i < loadTextures.Length; i++)
+        foreach (LoadManagerScript.LoadTextureInfo loadTextureInfo in this.m_LoadTextureList)
         {
-            LoadManagerScript.LoadTextureInfo loadTextureInfo = loadTextures[i];
             if (this.m_LoadLevelName.IndexOf(loadTextureInfo.m_LoadedLevelPrefix) != -1)
             {
                 texture = loadTextureInfo.m_LoadTexture;
             }
         }
         this.m_DesiredFadeAlpha = 1f;
-        IEnumerator enumerator = base.transform.GetEnumerator();
-        while (enumerator.MoveNext())
+        foreach (UnityEngine.Transform child in base.transform)
         {
-            UnityEngine.Transform child = (UnityEngine.Transform)enumerator.Current;
             this.m_CurrentFadeAlpha = 0f;
             this.UpdateAlpha(child, this.m_CurrentFadeAlpha);
             if (child.transform.tag == "LoadBackground" && texture)
@@ -101,16 +96,12 @@ public class LoadManagerScript : UnityEngine.MonoBehaviour
     {
         if (success && this.m_StageProgressionList.Length > 0)
         {
-            LoadManagerScript.StageProgressionInfo[] stages = this.m_StageProgressionList;
-            for (int i = 0; i < stages.Length; i++)
+            foreach (LoadManagerScript.StageProgressionInfo stage in this.m_StageProgressionList)
             {
-                LoadManagerScript.StageProgressionInfo stage = stages[i];
                 if (stage.m_LevelProgressionList.Length > 0)
                 {
-                    LoadManagerScript.LevelProgressionInfo[] levels = stage.m_LevelProgressionList;
-                    for (int j = 0; j < levels.Length; j++)
+                    foreach (LoadManagerScript.LevelProgressionInfo level in stage.m_LevelProgressionList)
                     {
-                        LoadManagerScript.LevelProgressionInfo level = levels[j];
                         if (!(level.m_LevelName == UnityEngine.Application.loadedLevelName))
                         {
                             if (UnityEngine.PlayerPrefs.GetInt(level.m_LevelName + "DogPile_Pref_BonePickups0") == 1)
@@ -143,16 +134,12 @@ public class LoadManagerScript : UnityEngine.MonoBehaviour
         }
         if (this.m_StageProgressionList.Length > 0)
         {
-            LoadManagerScript.StageProgressionInfo[] stages = this.m_StageProgressionList;
-            for (int i = 0; i < stages.Length; i++)
+            foreach (LoadManagerScript.StageProgressionInfo stage in this.m_StageProgressionList)
             {
-                LoadManagerScript.StageProgressionInfo stage = stages[i];
                 if (stage.m_LevelProgressionList.Length > 0)
                 {
-                    LoadManagerScript.LevelProgressionInfo[] levels = stage.m_LevelProgressionList;
-                    for (int j = 0; j < levels.Length; j++)
+                    foreach (LoadManagerScript.LevelProgressionInfo level in stage.m_LevelProgressionList)
                     {
-                        LoadManagerScript.LevelProgressionInfo level = levels[j];
                         if (level.m_NextLevelName == levelName)
                         {
                             return level.m_LevelName;
@@ -167,16 +154,12 @@ public class LoadManagerScript : UnityEngine.MonoBehaviour
     {
         if (this.m_StageProgressionList.Length > 0)
         {
-            LoadManagerScript.StageProgressionInfo[] stages = this.m_StageProgressionList;
-            for (int i = 0; i < stages.Length; i++)
+            foreach (LoadManagerScript.StageProgressionInfo stage in this.m_StageProgressionList)
             {
-                LoadManagerScript.StageProgressionInfo stage = stages[i];
                 if (stage.m_LevelProgressionList.Length > 0)
                 {
-                    LoadManagerScript.LevelProgressionInfo[] levels = stage.m_LevelProgressionList;
-                    for (int j = 0; j < levels.Length; j++)
+                    foreach (LoadManagerScript.LevelProgressionInfo level in stage.m_LevelProgressionList)
                     {
-                        LoadManagerScript.LevelProgressionInfo level = levels[j];
                         if (level.m_LevelName == levelName)
                         {
                             return level.m_NextLevelName;
@@ -194,16 +177,12 @@ public class LoadManagerScript : UnityEngine.MonoBehaviour
         bool found = false;
         if (this.m_StageProgressionList.Length > 0)
         {
-            LoadManagerScript.StageProgressionInfo[] stages = this.m_StageProgressionList;
-            for (int i = 0; i < stages.Length; i++)
+            foreach (LoadManagerScript.StageProgressionInfo stage in this.m_StageProgressionList)
             {
-                LoadManagerScript.StageProgressionInfo stage = stages[i];
                 if (stage.m_LevelProgressionList.Length > 0)
                 {
-                    LoadManagerScript.LevelProgressionInfo[] levels = stage.m_LevelProgressionList;
-                    for (int j = 0; j < levels.Length; j++)
+                    foreach (LoadManagerScript.LevelProgressionInfo level in stage.m_LevelProgressionList)
                     {
-                        LoadManagerScript.LevelProgressionInfo level = levels[j];
                         if (level.m_LevelName == levelName)
                         {
                             found = true;
@@ -213,10 +192,8 @@ public class LoadManagerScript : UnityEngine.MonoBehaviour
                     if (found)
                     {
                         stageName = stage.m_StageName;
-                        LoadManagerScript.LevelProgressionInfo[] stageLevels = stage.m_LevelProgressionList;
-                        for (int k = 0; k < stageLevels.Length; k++)
+                        foreach (LoadManagerScript.LevelProgressionInfo stageLevel in stage.m_LevelProgressionList)
                         {
-                            LoadManagerScript.LevelProgressionInfo stageLevel = stageLevels[k];
                             totalScore += UnityEngine.PlayerPrefs.GetInt(stageLevel.m_LevelName + "_HighScore", 0);
                         }
                         break;
@@ -256,10 +233,8 @@ public class LoadManagerScript : UnityEngine.MonoBehaviour
             UnityEngine.Time.timeScale = 0f;
         }
         this.m_CurrentFadeAlpha = UnityEngine.Mathf.MoveTowards(this.m_CurrentFadeAlpha, this.m_DesiredFadeAlpha, this.m_FadeRate);
-        IEnumerator enumerator = base.transform.GetEnumerator();
-        while (enumerator.MoveNext())
+        foreach (UnityEngine.Transform child in base.transform)
         {
-            UnityEngine.Transform child = (UnityEngine.Transform)enumerator.Current;
             if (child.guiTexture.enabled)
             {
                 this.UpdateAlpha(child, this.m_CurrentFadeAlpha);

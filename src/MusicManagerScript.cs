@@ -29,10 +29,8 @@ public class MusicManagerScript : UnityEngine.MonoBehaviour
         bool musicFound = false;
         if (UnityEngine.PlayerPrefs.GetString("DogPile_Pref_Music") == "On")
         {
-            MusicManagerScript.LevelMusicInfo[] musicList = this.m_LevelMusicList;
-            for (int i = 0; i < musicList.Length; i++)
+            foreach (MusicManagerScript.LevelMusicInfo levelMusicInfo in this.m_LevelMusicList)
             {
-                MusicManagerScript.LevelMusicInfo levelMusicInfo = musicList[i];
                 if (levelName.IndexOf(levelMusicInfo.m_LoadedLevelPrefix) != -1)
                 {
                     if (levelMusicInfo.m_MusicClip == base.audio.clip && base.audio.isPlaying)

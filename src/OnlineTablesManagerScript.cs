@@ -32,10 +32,8 @@ public class OnlineTablesManagerScript : UnityEngine.MonoBehaviour
     private void UpdateTextureState()
     {
         base.guiTexture.enabled = false;
-        string[] levelNames = this.m_ShowInLevelNameList;
-        for (int i = 0; i < levelNames.Length; i++)
+        foreach (string levelName in this.m_ShowInLevelNameList)
         {
-            string levelName = levelNames[i];
             if (UnityEngine.Application.loadedLevelName == levelName)
             {
                 base.guiTexture.enabled = true;

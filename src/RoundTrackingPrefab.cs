@@ -27,15 +27,10 @@ public class RoundTrackingPrefab : UnityEngine.MonoBehaviour
                 "BallType3",
                 "BallType4"
             };
-            string[] tags = ballTags;
-            for (int i = 0; i < tags.Length; i++)
+            foreach (string tag in ballTags)
             {
-                string tag = tags[i];
-                UnityEngine.GameObject[] taggedBalls = UnityEngine.GameObject.FindGameObjectsWithTag(tag);
-                UnityEngine.GameObject[] balls = taggedBalls;
-                for (int j = 0; j < balls.Length; j++)
+                foreach (UnityEngine.GameObject ball in UnityEngine.GameObject.FindGameObjectsWithTag(tag))
                 {
-                    UnityEngine.GameObject ball = balls[j];
                     if (!ball.collider.isTrigger && !ball.rigidbody.isKinematic && !ball.GetComponent<MatchBallScript>().CanCollisionMatch())
                     {
                         allMatched = false;
