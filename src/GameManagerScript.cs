@@ -1,4 +1,3 @@
-using System;
 public class GameManagerScript : UnityEngine.MonoBehaviour
 {
     public UnityEngine.Transform[] m_GlobalObjectList;
@@ -50,8 +49,7 @@ public class GameManagerScript : UnityEngine.MonoBehaviour
         Messenger<bool>.AddListener("roundend", new Callback<bool>(this.OnRoundEnd));
         foreach (UnityEngine.Transform globalObject in this.m_GlobalObjectList)
         {
-            UnityEngine.GameObject existing = UnityEngine.GameObject.FindWithTag(globalObject.tag);
-            if (existing == null)
+            if (UnityEngine.GameObject.FindWithTag(globalObject.tag) == null)
             {
                 UnityEngine.Object.Instantiate(globalObject);
             }

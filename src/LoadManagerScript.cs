@@ -73,12 +73,12 @@ public class LoadManagerScript : UnityEngine.MonoBehaviour
         {
             this.m_CurrentFadeAlpha = 0f;
             this.UpdateAlpha(child, this.m_CurrentFadeAlpha);
-            if (child.transform.tag == "LoadBackground" && texture)
+            if (child.tag == "LoadBackground" && texture)
             {
                 child.guiTexture.texture = texture;
                 child.guiTexture.enabled = true;
             }
-            else if (child.transform.tag == "LoadTutorial")
+            else if (child.tag == "LoadTutorial")
             {
                 if (UnityEngine.Application.platform == UnityEngine.RuntimePlatform.WindowsWebPlayer || UnityEngine.Application.platform == UnityEngine.RuntimePlatform.OSXWebPlayer)
                 {
@@ -102,7 +102,7 @@ public class LoadManagerScript : UnityEngine.MonoBehaviour
                 {
                     foreach (LoadManagerScript.LevelProgressionInfo level in stage.m_LevelProgressionList)
                     {
-                        if (!(level.m_LevelName == UnityEngine.Application.loadedLevelName))
+                        if (level.m_LevelName != UnityEngine.Application.loadedLevelName)
                         {
                             if (UnityEngine.PlayerPrefs.GetInt(level.m_LevelName + "DogPile_Pref_BonePickups0") == 1)
                             {

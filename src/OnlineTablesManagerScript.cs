@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 public class OnlineTablesManagerScript : UnityEngine.MonoBehaviour
 {
@@ -43,8 +42,7 @@ public class OnlineTablesManagerScript : UnityEngine.MonoBehaviour
     }
     private string PrefixTable()
     {
-        string prefix = "DP";
-        return prefix + "_";
+        return "DP_";
     }
     private void OnPlayerAuthenticated()
     {
@@ -56,7 +54,7 @@ public class OnlineTablesManagerScript : UnityEngine.MonoBehaviour
     {
         if (this.m_LoadManager)
         {
-            string stageName = string.Empty;
+            string stageName;
             int combinedStageScore = this.m_LoadManager.GetCombinedStageScore(UnityEngine.Application.loadedLevelName, out stageName);
             GameServices.PostScore(this.PrefixTable() + stageName, combinedStageScore);
         }
