@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Job 1: ButtonClickScript, as an arrow button's script adds it; each click broadcasts "arrowscroll".
+/// ButtonClickScript, as an arrow button's script adds it; each click broadcasts "arrowscroll".
 /// </summary>
 public class ButtonTests : SceneTest
 {

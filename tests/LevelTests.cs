@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 2 to 4: level select, level loading through LoadManagerScript, and GameManagerScript.
+/// Level select, level loading through LoadManagerScript, and GameManagerScript.
 /// </summary>
 public class LevelTests : SceneTest
 {

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 6 to 10 and 15: quit, options, music, arrow scrolling, camera and links.
+/// Quit, options, music, arrow scrolling, camera and links.
 /// </summary>
 public class MenuTests : SceneTest
 {

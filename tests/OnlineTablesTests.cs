@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Job 14: the online tables button and manager, through the game-services stand-in.
+/// The online tables button and manager, through the game-services stand-in.
 /// </summary>
 public class OnlineTablesTests : SceneTest
 {

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 11, 4 and 5: rounds in a level as the game joins them, their end, and pause.
+/// Rounds in a level as the game joins them, their end, and pause.
 /// </summary>
 public class RoundTests : SceneTest
 {

@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 12, 13 and 16: the bone store's in-app purchase through the app-store stand-in, the item
+/// The bone store's in-app purchase through the app-store stand-in, the item
 /// store, and the buttons that require a manager.
 /// </summary>
 public class StoreTests : SceneTest
